@@ -180,6 +180,11 @@ namespace Client.Modules.LoginV2.Views
             });
         }
 
+        private void Item_Click(object sender, RoutedEventArgs e)
+        {
+            drop.IsChecked = false;
+        }
+
         /// <summary>
         /// Default null and no change callback. The value is only stored.
         /// </summary>

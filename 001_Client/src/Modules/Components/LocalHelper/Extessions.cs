@@ -1,4 +1,7 @@
 using Client.Modules.Components.LocalHelper;
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 
 namespace Client.Modules.Components.LocalHelper
@@ -32,6 +35,22 @@ namespace Client.Modules.Components.LocalHelper
         public static void RunWithUIDispatcher(this object target, System.Action action)
         {
             Application.Current.Dispatcher.Invoke(action);
+        }
+
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+        {
+            foreach (var item in items)
+            {
+                action(item);
+            }
+        }
+
+        /// <summary>
+        /// A new list holding a copy of each item.
+        /// </summary>
+        public static List<T> Clone<T>(this List<T> items) where T : ICloneable
+        {
+            return items.Select(x => (T)x.Clone()).ToList();
         }
     }
 }

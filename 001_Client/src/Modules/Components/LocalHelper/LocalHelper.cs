@@ -3,11 +3,6 @@ using Client.Controls.Controls;
 using Client.Modules.Components.Enums;
 using Client.Modules.Components.ViewModels;
 using Client.Modules.Components.Views;
-using Core.Model.Const;
-using Core.Model.Entity;
-using Core.Model.Enums;
-using Prism.Regions;
-using Prism.Services.Dialogs;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -77,6 +72,21 @@ namespace Client.Modules.Components.LocalHelper
                 }
                 window.ShowDialog();
             });
+        }
+
+        /// <summary>
+        /// Shows a view in a dialog window over the main window.
+        /// </summary>
+        public static void ShowInWindow(FrameworkElement content, string title)
+        {
+            new Window
+            {
+                Title = title,
+                Content = content,
+                SizeToContent = SizeToContent.WidthAndHeight,
+                Owner = Application.Current.MainWindow,
+                WindowStartupLocation = WindowStartupLocation.CenterOwner
+            }.ShowDialog();
         }
 
         private static Dictionary<FileType, string> FileTypeExtessions = new Dictionary<FileType, string>();
@@ -198,7 +208,7 @@ namespace Client.Modules.Components.LocalHelper
             int index = 0;
             for (int i = 0; i < files.Count(); i++)
             {
-                if (!AddToList(files[i], ref dics, maxFileCount))
+                if (!AddToList(files[i], ref dics, maxFileCount - i))
                 {
                     break;
                 }

@@ -12,13 +12,8 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.IO;
 
-using Prism.Commands;
-
-using NetRpc;
-
 using Core.Model;
 using Core.Helper;
-using Core.ClientFile;
 using Core.ClientService.Model;
 using Core.ClientService.Client;
 
@@ -31,12 +26,10 @@ using Client.Service.StaticService;
 using Client.Service.WcfService;
 using Client.Common.ViewModel;
 using Client.Common.Base;
-using Client.Common.ViewModel.ControlClick;
 
 using Client.Controls.Controls;
 
 using Client.Modules.Components.LocalHelper;
-using Client.Modules.Components.Extessions;
 using Client.Modules.Components.Models;
 using Client.Modules.Components.Enums;
 using Lib.Log;
@@ -254,7 +247,7 @@ namespace Client.Modules.Components.ViewModels
         public ObservableCollection<TranslateModel> TranslateModels
         {
             get { return translateModels; }
-            set { translateModels = value; RaisePropertyChanged(nameof(TranslateModels)); }
+            set { translateModels = value; translateModels.CollectionChanged += TranslateModels_CollectionChanged; RaisePropertyChanged(nameof(TranslateModels)); }
         }
         public ICommand OpenFilesToTranslateCommand { get; set; }
         public ICommand ShowTranslateOptionsCommand { get; set; }
@@ -351,6 +344,14 @@ namespace Client.Modules.Components.ViewModels
                 }
             };
             TranslateModels.CollectionChanged += TranslateModels_CollectionChanged;
+            // true from the batch panel cancels the batch, "" cancels the running row.
+            MessageReceive("CancelTranslate", arg =>
+            {
+                if (arg is true)
+                    CancelTranslatesCommand.Execute(null);
+                else
+                    TranslateModel?.CancelCommand.Execute(TranslateModel);
+            });
         }
 
         private void TranslateModels_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
@@ -509,8 +510,7 @@ namespace Client.Modules.Components.ViewModels
             // the enum names exactly.
             if (TranslateModes.Any(x => x.Tag.ToString() == CacheService.Current.TranslateMode.ToString()))
             {
-                DoubleLangItem = DoubleLangItems.Single(x => x.DoubleLangEnum == CacheService.Current.DoubleLangEnum);
-                DoubleLangItem.IsChecked = true;
+                TranslateMode = TranslateModes.Single(x => x.Tag.ToString() == CacheService.Current.TranslateMode.ToString());
             }
         }
 
@@ -562,8 +562,6 @@ namespace Client.Modules.Components.ViewModels
             // from the saved user configuration, not from the current selectors.
             var doublelang = DoubleLangStringConverter(CacheService.Current.DoubleLangEnum.ToString());
             var translatemode = TranslateModeStringConverter(CacheService.Current.TranslateMode.ToString());
-            // The list is replaced with a new collection, so the CollectionChanged handler added
-            // in the constructor is not attached to it.
             TranslateModels = new ObservableCollection<TranslateModel>(files.Select(x => new TranslateModel
             {
                 SourcePath = x,
@@ -577,6 +575,7 @@ namespace Client.Modules.Components.ViewModels
             }));
             // AllModels keeps the full unfiltered list that filtering reads from.
             AllModels = TranslateModels.ToList().Clone();
+            OpenFileDics = files.GroupBy(x => Path.GetDirectoryName(x)).ToDictionary(x => x.Key, x => x.ToList());
         }
 
         public string TranslateModeStringConverter(string localdl)
@@ -796,13 +795,10 @@ namespace Client.Modules.Components.ViewModels
                         SearchText = string.Empty;
                     }
 
-                    if (SelectedFileExtessions == null || SelectedFileExtessions.Any() == false)
-                    {
-                        // This is the only case that filters. When file extensions are selected,
-                        // the list is left as it is. The search ignores case and matches anywhere
-                        // in the full path.
-                        TranslateModels = new ObservableCollection<TranslateModel>(AllModels.Where(X => X.SourcePath.ToLower().Contains(SearchText.ToLower())).ToList());
-                    }
+                    // The search ignores case and matches anywhere in the full path; when file
+                    // extensions are selected, only rows with one of them are kept.
+                    TranslateModels = new ObservableCollection<TranslateModel>(AllModels.Where(X => X.SourcePath.ToLower().Contains(SearchText.ToLower())
+                        && (SelectedFileExtessions == null || SelectedFileExtessions.Any() == false || SelectedFileExtessions.Contains(Path.GetExtension(X.SourcePath).ToLower()))).ToList());
 
                     // Filtering makes new collections, so the check-all state is applied again to
                     // the filtered rows.
@@ -1058,7 +1054,7 @@ namespace Client.Modules.Components.ViewModels
 
         private async void UseDirectoryLayout()
         {
-            await Task.Run(() => { });
+            await GetDefaultLang();
 
             GetDefaultDoubleLang();
             GetDefaultTranslateMode();

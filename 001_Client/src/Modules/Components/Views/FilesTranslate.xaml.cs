@@ -1,6 +1,9 @@
 using Client.Modules.Components.Models;
 using Client.Modules.Components.ViewModels;
 using Client.Service;
+using Client.Service.StaticService;
+using System;
+using System.IO;
 using System.Linq;
 using System.Security.Permissions;
 using System.Windows;
@@ -89,8 +92,48 @@ namespace Client.Modules.Components.Views
             }
         }
 
-        private void Button_Click_2(object sender, RoutedEventArgs e)
+        private async void Button_Click_2(object sender, RoutedEventArgs e)
         {
+            FilesTranslateViewModel viewmodel = this.DataContext as FilesTranslateViewModel;
+            if (viewmodel != null)
+            {
+                // The output-type choice shows only when a checked row is a PDF or an image.
+                var checkedRows = viewmodel.TranslateModels.Where(x => x.IsChecked).ToList();
+                CacheService.Current.IsPDF = checkedRows.Any(x => LocalHelper.LocalHelper.isPdf(x.SourcePath));
+                CacheService.Current.IsIMG = checkedRows.Any(x => LocalHelper.LocalHelper.isImage(x.SourcePath));
+                if (viewmodel.SetTranslateOptionsViewModel.Langs == null)
+                {
+                    await viewmodel.SetTranslateOptionsViewModel.LoadLists();
+                }
+                LocalHelper.LocalHelper.ShowInWindow(new SelectPdfToType { DataContext = viewmodel.SetTranslateOptionsViewModel }, "Translate options");
+            }
+        }
+
+        /// <summary>
+        /// Takes the dropped files of the supported types and the supported files inside dropped
+        /// folders.
+        /// </summary>
+        private void FilesTranslate_Drop(object sender, DragEventArgs e)
+        {
+            FilesTranslateViewModel viewmodel = this.DataContext as FilesTranslateViewModel;
+            if (viewmodel != null)
+            {
+                viewmodel.BeforeHandleDropFileAction();
+                try
+                {
+                    var dropped = (e.Data.GetData(DataFormats.FileDrop) as string[]) ?? new string[0];
+                    var filters = LocalHelper.LocalHelper.TranslateFileFormats.Split(',');
+                    var files = dropped.Where(x => File.Exists(x) && filters.Contains(Path.GetExtension(x).ToLower()))
+                        .Concat(dropped.Where(x => Directory.Exists(x)).SelectMany(x => filters.SelectMany(f => Directory.GetFiles(x, "*" + f, SearchOption.AllDirectories))))
+                        .Distinct().ToList();
+                    viewmodel.DropEndCommand.Execute(files);
+                }
+                catch (Exception ex)
+                {
+                    Lib.Log.Log.Error("Drop", ex);
+                    viewmodel.DropErrorAction();
+                }
+            }
         }
     }
 

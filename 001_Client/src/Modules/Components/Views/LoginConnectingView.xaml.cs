@@ -1,5 +1,3 @@
-using Prism.Events;
-using Client.Common.Helper;
 using Client.Common.ViewModel;
 using Client.EntityModels;
 using Client.EntityModels.Login;

@@ -1,5 +1,4 @@
 using Client.Common.Base;
-using Client.Common.Helper;
 using Client.Common.ViewModel;
 using Client.EntityModels;
 using Client.EntityModels.Login;
@@ -7,7 +6,6 @@ using Client.Modules.Components;
 using Client.Modules.Components.ViewModels;
 using Client.Service;
 using Client.Service.StaticService;
-using Prism.Events;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -112,6 +110,16 @@ namespace Client.Modules.Components.Views
                 com.Text = tbUser.Text = (com.SelectedItem as LocalEventModel).Info;
             }
 
+        }
+
+        private void Licence_Click(object sender, RoutedEventArgs e)
+        {
+            LocalHelper.LocalHelper.ShowInWindow(new Linsence(), "Licence");
+        }
+
+        private void Password_Click(object sender, RoutedEventArgs e)
+        {
+            LocalHelper.LocalHelper.ShowInWindow(new Password(), "Password");
         }
 
         private void Menu_Loaded(object sender, RoutedEventArgs e)

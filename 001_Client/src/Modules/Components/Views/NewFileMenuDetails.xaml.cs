@@ -1,4 +1,3 @@
-using Client.Service.Model;
 using Client.Service.WcfService;
 using System.Windows;
 using System.Windows.Controls;

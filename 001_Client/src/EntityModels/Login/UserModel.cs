@@ -1,0 +1,7 @@
+namespace Client.EntityModels.Login
+{
+    public class UserModel
+    {
+        public string UserName { get; set; }
+    }
+}

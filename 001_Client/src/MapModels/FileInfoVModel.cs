@@ -1,0 +1,7 @@
+namespace Client.MapModels
+{
+    public class FileInfoVModel
+    {
+        public string FileNameComplete { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Client.Modules.Components.Enums
+{
+    public enum OutputDirType
+    {
+        SourceDir,
+        CustomDir
+    }
+}
