@@ -268,6 +268,35 @@ namespace Client.Tests
         }
 
         [Fact]
+        public async Task TranslatingARowInPartsReachesSuccessedAndItsRecord()
+        {
+            var vm = Dropped("a.docx");
+            var row = vm.TranslateModels[0];
+            row.TranslateDir = TestSetup.NewDir();
+            row.IsPreSplit = true;
+            row.PreSplitCount = 3;
+            var parts = new List<int>();
+            row.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(TranslateModel.CurrentSplitIndex) && row.CurrentSplitIndex > 0)
+                    parts.Add(row.CurrentSplitIndex);
+            };
+
+            // The program starts it from StartCurrentTranslateCommand, whose completion step needs
+            // WPF's CommandManager; the translation itself is called directly.
+            var translate = typeof(FilesTranslateViewModel).GetMethod("TranslateSingle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            await (Task)translate.Invoke(vm, new object[] { row, null, null, null, null });
+
+            Assert.Equal(TranslateStatus.Successed, row.Status);
+            Assert.Equal(Path.Combine(row.TranslateDir, "a.EN.docx"), row.TargetPath);
+            Assert.True(File.Exists(row.TargetPath));
+            Assert.Equal(100, row.Percent);
+            Assert.Equal(new[] { 1, 2, 3 }, parts);
+            var record = Client.Service.WcfService.LocalClientService.TransList.Last();
+            Assert.Equal((row.SourcePath, "Successed", row.TargetPath), (record.SourcePath, record.Status, record.TargetPath));
+        }
+
+        [Fact]
         public void CancelMessagesReachTheRunningRow()
         {
             var vm = Dropped("a.pdf", "b.pdf");
