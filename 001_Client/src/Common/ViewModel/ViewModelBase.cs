@@ -35,8 +35,7 @@ namespace Client.Common.ViewModel
 
         /// <summary>
         /// Awaits the request with busy(true) before and busy(false) after it when isBusy is set.
-        /// An exception is logged, handed to onError (and shown when isShowError is set), and the
-        /// default value is returned.
+        /// An exception is logged and handed to onError, and the default value is returned.
         /// </summary>
         public async Task<T> ExecuteRequestHandleAsync<T>(Task<T> request, string name, Action<Exception> onError, bool isShowError, bool isBusy, Action<bool> busy)
         {
@@ -52,10 +51,6 @@ namespace Client.Common.ViewModel
             {
                 Log.Error(name, ex);
                 onError?.Invoke(ex);
-                if (isShowError)
-                {
-                    MessageBase.Info(ex.Message);
-                }
                 return default(T);
             }
             finally
