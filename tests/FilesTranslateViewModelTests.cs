@@ -69,8 +69,26 @@ namespace Client.Tests
             Assert.Equal(new[] { TransFileType.Pdf, TransFileType.WordOrDocx, TransFileType.ImageShow }, vm.TranslateModels.Select(x => x.StartFileType));
             var row = vm.TranslateModels[0];
             Assert.Equal(("ZH", "EN", "None", "NormalMode"), (row.SourceLang, row.TargetLang, row.DoubleLangType, row.TranslateMode));
-            Assert.True(vm.IsCanGetFile);
+            Assert.False(vm.IsCanGetFile);
             Assert.False(vm.IsGetFilesBusy);
+        }
+
+        [Fact]
+        public void OpenFilesIsOnWhileTheListIsEmptyAndRemoveOnAnEmptyListDoesNothing()
+        {
+            var vm = New();
+            vm.RemoveSelectedCommand.Execute(null);
+            Assert.Empty(vm.TranslateModels);
+            Assert.True(vm.IsCanGetFile);
+
+            vm.DropEndCommand.Execute(new List<string> { TestSetup.NewFile(dir, "a.pdf") });
+            vm.ClearTranslateListCommand.Execute(null);
+            Assert.True(vm.IsCanGetFile);
+
+            vm.DropEndCommand.Execute(new List<string> { TestSetup.NewFile(dir, "b.pdf") });
+            Assert.False(vm.IsCanGetFile);
+            vm.DeleteCurrentTranslateCommand.Execute(vm.TranslateModels[0]);
+            Assert.True(vm.IsCanGetFile);
         }
 
         [Fact]
@@ -227,6 +245,10 @@ namespace Client.Tests
             vm.TranslateModels[1].Status = TranslateStatus.Translating;
             Assert.False(vm.StartTranslatesCommand.CanExecute(null));
             Assert.False(vm.ClearTranslateListCommand.CanExecute(null));
+
+            Assert.True(vm.StartCurrentTranslateCommand.CanExecute(vm.TranslateModels[0]));
+            vm.IsBusy = true;
+            Assert.False(vm.StartCurrentTranslateCommand.CanExecute(vm.TranslateModels[0]));
         }
 
         private TranslateParam Param(string source)

@@ -247,7 +247,7 @@ namespace Client.Modules.Components.ViewModels
         public ObservableCollection<TranslateModel> TranslateModels
         {
             get { return translateModels; }
-            set { translateModels = value; translateModels.CollectionChanged += TranslateModels_CollectionChanged; RaisePropertyChanged(nameof(TranslateModels)); }
+            set { translateModels = value; translateModels.CollectionChanged += TranslateModels_CollectionChanged; IsCanGetFile = !IsGetFilesBusy; RaisePropertyChanged(nameof(TranslateModels)); }
         }
         public ICommand OpenFilesToTranslateCommand { get; set; }
         public ICommand ShowTranslateOptionsCommand { get; set; }
@@ -356,6 +356,7 @@ namespace Client.Modules.Components.ViewModels
 
         private void TranslateModels_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            IsCanGetFile = !IsGetFilesBusy;
             // Emptying the list resets the options dialog, so the next batch starts from defaults
             // rather than the last edited options.
             if(TranslateModels.Any() == false)
@@ -401,7 +402,7 @@ namespace Client.Modules.Components.ViewModels
 
         bool IsCancelAll { get; set; }
 
-        public List<TranslateModel> AllModels { get; set; }
+        public List<TranslateModel> AllModels { get; set; } = new List<TranslateModel>();
 
         private async Task GetDefaultLang()
         {
@@ -873,7 +874,7 @@ namespace Client.Modules.Components.ViewModels
                     CommandManager.InvalidateRequerySuggested();
                     MessageBase.Notify("UpdateLeftWordsCount", "");
                 });
-            });
+            }, model => !IsBusy);
 
             StartTranslatesCommand = new RelayCommand(async () =>
             {
