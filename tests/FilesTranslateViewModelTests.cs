@@ -329,6 +329,9 @@ namespace Client.Tests
             vm.TranslateModel = running;
 
             MessageBase.NotifyObject("CancelTranslate", true);
+            Assert.Empty(canceled);
+            vm.IsBusy = true;
+            MessageBase.NotifyObject("CancelTranslate", true);
             MessageBase.Notify("CancelTranslate", "");
             vm.UnLoadedAction();
             MessageBase.Notify("CancelTranslate", "");

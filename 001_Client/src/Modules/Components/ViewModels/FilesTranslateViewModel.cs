@@ -344,13 +344,19 @@ namespace Client.Modules.Components.ViewModels
                 }
             };
             TranslateModels.CollectionChanged += TranslateModels_CollectionChanged;
-            // true from the batch panel cancels the batch, "" cancels the running row.
+            // true from the batch panel cancels the batch as the toolbar Cancel does, and only when
+            // that can run; "" cancels the running row.
             MessageReceive("CancelTranslate", arg =>
             {
                 if (arg is true)
-                    CancelTranslatesCommand.Execute(null);
+                {
+                    if (CancelTranslatesCommand.CanExecute(null))
+                        CancelTranslatesCommand.Execute(null);
+                }
                 else
+                {
                     TranslateModel?.CancelCommand.Execute(TranslateModel);
+                }
             });
         }
 
