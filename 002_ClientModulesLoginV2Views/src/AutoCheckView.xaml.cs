@@ -186,6 +186,16 @@ namespace Client.Modules.LoginV2.Views
         }
 
         /// <summary>
+        /// The "Auto detect" entry runs SetDisplayCommand when clicked, because the command is
+        /// assigned after InitializeComponent has read the bindings.
+        /// </summary>
+        private void AutoDetect_Click(object sender, RoutedEventArgs e)
+        {
+            this.SetDisplayCommand.Execute(null);
+            drop.IsChecked = false;
+        }
+
+        /// <summary>
         /// Default null and no change callback. The value is only stored.
         /// </summary>
         public static readonly DependencyProperty SelectedModelProperty =
