@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
+using Client.Common.Base;
 using Client.Common.ViewModel;
 using Client.Controls.Controls;
 using Client.Service.LocalService;
@@ -11,7 +12,8 @@ using Client.Service.WcfService;
 namespace Client.Modules.Components.ViewModels
 {
     /// <summary>
-    /// The add-memory dialog: a name and a file. OK saves the memory, sets IsClose and closes.
+    /// The add-memory dialog: a name and a file. OK saves the memory, sets IsClose and closes;
+    /// with either one empty it saves nothing.
     /// </summary>
     public class NewAddMemoryViewModel : ViewModelBase
     {
@@ -61,6 +63,13 @@ namespace Client.Modules.Components.ViewModels
 
             OKCommand = new RelayCommand(window =>
             {
+                // A memory needs both a name and a file; without them OK saves nothing and the
+                // dialog stays open.
+                if (string.IsNullOrWhiteSpace(Name) || string.IsNullOrWhiteSpace(FileName))
+                {
+                    MessageBase.Info(string.IsNullOrWhiteSpace(Name) ? "Enter a name." : "Choose a file.");
+                    return;
+                }
                 LocalClientService.AddMemory(new MFModel { Name = Name, FileNameComplete = FileName, Time = DateTime.Now });
                 IsClose = true;
                 (window as Window)?.Close();
