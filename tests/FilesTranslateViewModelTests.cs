@@ -167,6 +167,8 @@ namespace Client.Tests
             vm.DeleteSelectItemsCommand.Execute(null);
             Assert.Equal(new[] { "c.png" }, Names(vm));
             Assert.Equal(1, vm.TranslateModels[0].Index);
+            vm.FilterFilesCommand.Execute(null);
+            Assert.Equal(new[] { "c.png" }, Names(vm));
         }
 
         [Fact]

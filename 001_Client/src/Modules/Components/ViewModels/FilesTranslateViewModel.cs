@@ -840,13 +840,10 @@ namespace Client.Modules.Components.ViewModels
 
                  if (SelectedModels != null && SelectedModels.Any() && TranslateModels != null)
                  {
-                     if (TranslateModels.Any(X => X.IsChecked))
+                     SelectedModels.ForEach(X =>
                      {
-                         SelectedModels.ForEach(X =>
-                         {
-                             X.Message = TranslateModels.Count(Y => Y.StartFileType == X.StartFileType && Y.IsChecked).ToString();
-                         });
-                     }
+                         X.Message = TranslateModels.Count(Y => Y.StartFileType == X.StartFileType && Y.IsChecked).ToString();
+                     });
                  }
 
                  return IsBusy && !IsGetFilesBusy;
@@ -957,9 +954,10 @@ namespace Client.Modules.Components.ViewModels
             DeleteSelectItemsCommand = new RelayCommand(() =>
             {
                 // The checked rows are copied with ToList first, so removing them does not change
-                // the collection being enumerated.
+                // the collection being enumerated. AllModels loses the same rows, matched by Index.
                 TranslateModels.Where(X => X.IsChecked).ToList().ForEach(X =>
                 {
+                    AllModels.RemoveAll(Y => Y.Index == X.Index);
                     TranslateModels.Remove(X);
                 });
                 UpdateIndexs();
@@ -1236,9 +1234,9 @@ namespace Client.Modules.Components.ViewModels
                 CurrentTranslateIndex = i + 1;
                 if(IsCancelAll)
                 {
-                    // This compares the 1-based row Index with a 0-based loop position. It holds
-                    // only while the checked rows keep list order.
-                    models.Where(x => x.Index > i).ForEach(x =>
+                    // The rows from this loop position on have not run yet, so they are marked
+                    // Canceled; the rows before it keep the status they finished with.
+                    models.Skip(i).ForEach(x =>
                     {
                         x.Status = TranslateStatus.Canceled;
                     });

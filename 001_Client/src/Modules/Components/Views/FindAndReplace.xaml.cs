@@ -16,6 +16,7 @@ namespace Client.Modules.Components.Views
     public partial class FindAndReplace : UserControl
     {
         IDisposable nextClickChanged;
+        IDisposable findChanged;
 
         public FindAndReplace()
         {
@@ -38,8 +39,7 @@ namespace Client.Modules.Components.Views
                 });
 
             // Mirrors the replacement text into the cache; DistinctUntilChanged skips repeats.
-            // This subscription is not kept, so unloading does not dispose it.
-            var findChanged = Observable.FromEventPattern<TextChangedEventArgs>(ReplaceText, "TextChanged")
+            findChanged = Observable.FromEventPattern<TextChangedEventArgs>(ReplaceText, "TextChanged")
                 .Select(pattern => ReplaceText.Text)
                 .Throttle(TimeSpan.FromMilliseconds(0))
                 .DistinctUntilChanged()
@@ -52,9 +52,9 @@ namespace Client.Modules.Components.Views
         }
         private void FindReplace_UnLoaded(object sender, RoutedEventArgs e)
         {
-            // Only the Next-click subscription is released on unload; a later Loaded creates a
-            // fresh one.
+            // Both subscriptions are released on unload; a later Loaded creates fresh ones.
             nextClickChanged?.Dispose();
+            findChanged?.Dispose();
         }
     }
 }

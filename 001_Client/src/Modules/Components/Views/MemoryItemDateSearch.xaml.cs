@@ -25,9 +25,9 @@ namespace Client.Modules.Components.Views
             (sender as Calendar).IsHitTestVisible = false;
             MemoriesAndFilesViewModel datacontext = this.DataContext as MemoriesAndFilesViewModel;
             Calendar cal = sender as Calendar;
-            // A start date after the current end date is rejected: the view model keeps its old
-            // start and the check is toggled off then on.
-            if (cal.SelectedDate > datacontext.MemoryItemDateTo.Value)
+            // A start date after the current end date, or a cleared selection, is rejected: the
+            // view model keeps its old start and the check is toggled off then on.
+            if (cal.SelectedDate == null || cal.SelectedDate > datacontext.MemoryItemDateTo.Value)
             {
                 // Setting false before true makes the checked state actually change, so anything
                 // reacting to IsChecked fires even if it was already checked.
@@ -48,15 +48,15 @@ namespace Client.Modules.Components.Views
         }
 
         /// <summary>
-        /// Mirror of the start handler: an end date before the current start is rejected and the
-        /// view model keeps its old end.
+        /// Mirror of the start handler: an end date before the current start, or a cleared
+        /// selection, is rejected and the view model keeps its old end.
         /// </summary>
         private void calDateTo_SelectedDatesChanged(object sender, SelectionChangedEventArgs e)
         {
             (sender as Calendar).IsHitTestVisible = false;
             MemoriesAndFilesViewModel datacontext = this.DataContext as MemoriesAndFilesViewModel;
             Calendar cal = sender as Calendar;
-            if (datacontext.MemoryItemDateFrom.Value > cal.SelectedDate)
+            if (cal.SelectedDate == null || datacontext.MemoryItemDateFrom.Value > cal.SelectedDate)
             {
                 this.CalCheck.IsChecked = false;
 
