@@ -15,6 +15,7 @@ namespace Client.Modules.LoginV2.Views
     using Client.Common.ViewModel;
     using Client.Modules.LoginV2.ViewModels;
     using Core.ClientService.Client;
+    using Lib.Log;
 
     /// <summary>
     /// AutoCheckView.xaml 的交互逻辑
@@ -151,10 +152,18 @@ namespace Client.Modules.LoginV2.Views
 
         private async void Init()
         {
-            var langs = await GetUserFlagsWithAll();
-            // Langs stays null until the await finishes. The setter raises Langs, so the list
-            // appears then.
-            Langs = new ObservableCollection<FlagModel>(langs);
+            try
+            {
+                var langs = await GetUserFlagsWithAll();
+                // Langs stays null until the await finishes. The setter raises Langs, so the list
+                // appears then.
+                Langs = new ObservableCollection<FlagModel>(langs);
+            }
+            catch (Exception ex)
+            {
+                // A failed or empty language list is logged and leaves the list empty.
+                Log.Error("GetUserLanguageTypeList", ex);
+            }
         }
 
         public AutoCheckView()

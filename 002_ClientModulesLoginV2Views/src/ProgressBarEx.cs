@@ -20,6 +20,7 @@ namespace Client.Modules.LoginV2.Views
 
         protected override void OnValueChanged(double oldValue, double newValue)
         {
+            base.OnValueChanged(oldValue, newValue);
             // Before the template is applied, Track is null and changes are not animated.
             if (Track != null)
             {

@@ -1059,7 +1059,15 @@ namespace Client.Modules.Components.ViewModels
 
         private async void UseDirectoryLayout()
         {
-            await GetDefaultLang();
+            try
+            {
+                await GetDefaultLang();
+            }
+            catch (Exception ex)
+            {
+                // A failed or empty language list is logged and leaves the languages unset.
+                Log.Error("GetUserLanguageTypeList", ex);
+            }
 
             GetDefaultDoubleLang();
             GetDefaultTranslateMode();
