@@ -45,13 +45,11 @@ namespace Client.Modules.LoginV2.Views
             var result = await ClientManager.Proxy.GetUserLanguageTypeList();
             if (result.Any())
             {
-                var list = result.Select(x => new FlagModel
+                return result.Select(x => new FlagModel
                 {
                     LangCode = x.Value,
                     Name = this.GetFlagNameWithLangCode(x.Value)
                 }).ToList();
-
-                return list;
             }
 
             throw new Exception("GetUserLanguageTypeList Error!");

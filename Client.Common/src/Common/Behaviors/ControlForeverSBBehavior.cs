@@ -27,9 +27,8 @@ namespace Client.Common.Behaviors
                 var sb = s as ControlForeverSBBehavior;
                 if (sb != null)
                 {
-                    if (e.NewValue is bool)
+                    if (e.NewValue is bool start)
                     {
-                        var start = (bool)e.NewValue;
                         if (sb.Storyboard != null)
                         {
                             if (start)

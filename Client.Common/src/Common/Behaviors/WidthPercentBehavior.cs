@@ -32,18 +32,18 @@ namespace Client.Common.Behaviors
         }
         // Using a DependencyProperty as the backing store for Percent.  This enables animation, styling, binding, etc...
         public static readonly DependencyProperty PercentProperty =
-            DependencyProperty.Register("Percent", typeof(double), typeof(WidthPercentBehavior), new PropertyMetadata(0.0, (SS, EE) =>
+            DependencyProperty.Register("Percent", typeof(double), typeof(WidthPercentBehavior), new PropertyMetadata(0.0, (d, e) =>
             {
-                var s = SS as WidthPercentBehavior;
+                var s = d as WidthPercentBehavior;
                 // Changes before the behavior is attached are skipped and are not replayed on
                 // attach.
                 if (s.AssociatedObject == null)
                 {
                     return;
                 }
-                if (EE.OldValue != EE.NewValue)
+                if (e.OldValue != e.NewValue)
                 {
-                    if (EE.NewValue is double percent)
+                    if (e.NewValue is double percent)
                     {
                         if (percent > 0)
                         {
@@ -59,7 +59,7 @@ namespace Client.Common.Behaviors
                         var da = new DoubleAnimation { To = s.MaxWidthValue / 100 * percent, Duration = TimeSpan.FromMilliseconds(200) };
                         s.AssociatedObject.BeginAnimation(FrameworkElement.WidthProperty, da);
                     }
-                    else if (EE.NewValue is string v)
+                    else if (e.NewValue is string v)
                     {
                         // A string that is not a number throws here.
                         var percentValue = double.Parse(v);

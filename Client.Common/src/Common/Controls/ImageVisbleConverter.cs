@@ -14,9 +14,8 @@ namespace Client.Common.Controls
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (value is TgtFileTypeForPdfOrImage)
+            if (value is TgtFileTypeForPdfOrImage v)
             {
-                var v = (TgtFileTypeForPdfOrImage)value;
                 return v == TgtFileTypeForPdfOrImage.Unkown ? Visibility.Collapsed : Visibility.Visible;
             }
             return Visibility.Collapsed;

@@ -26,12 +26,9 @@ namespace Client.Modules.Components.ItemsProvider
 
         public IList<MFModel> FetchRange(int startIndex, int count)
         {
-            List<MFModel> EntityList = new List<MFModel>();
-
             // Skip and Take clamp to the list bounds, so a range past the end yields a shorter or
             // empty list.
-            EntityList = SourceLists.Skip(startIndex).Take(count).ToList();
-            return EntityList;
+            return SourceLists.Skip(startIndex).Take(count).ToList();
         }
     }
 }

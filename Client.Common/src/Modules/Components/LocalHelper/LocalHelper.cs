@@ -61,10 +61,10 @@ namespace Client.Modules.Components.LocalHelper
                 window.Closed += onClosed;
                 // Prefers an open MemoriesAndFiles window as owner so the dialog stays on top of
                 // it; otherwise falls back to the main window.
-                Window window2 = Application.Current.Windows.Cast<Window>().FirstOrDefault(X => X is MemoriesAndFiles);
-                if (window2 != null)
+                Window memoriesWindow = Application.Current.Windows.Cast<Window>().FirstOrDefault(X => X is MemoriesAndFiles);
+                if (memoriesWindow != null)
                 {
-                    window.Owner = window2;
+                    window.Owner = memoriesWindow;
                 }
                 else
                 {
@@ -247,13 +247,11 @@ namespace Client.Modules.Components.LocalHelper
                 // Selected names are combined with the dialog's SelectPath; a name that is already
                 // rooted replaces that path in Path.Combine.
                 var Files = openFile.FileNames.Select(X => Path.Combine(openFile.SelectPath, X)).ToList();
-                var SpecialFiles = Files.Where(X => File.Exists(X)).ToArray();
                 var pathToFiles = Files.Where(X => Directory.Exists(X)).ToArray().Select(X => new Tuple<string, List<string>>(X, Filters.SelectMany(filte => Directory.GetFiles(X, "*" + filte, SearchOption.AllDirectories)).ToList())).ToList();
 
                 List<FileInfo> AllFile = Files.Select(str => new FileInfo(str)).ToList();
                 List<string> allFiles = AllFile.Where(file => Filters.ToList().Any(f => f.ToLower() == file.Extension.ToLower())).Select(t => t.FullName).Concat(AllFile.Where(file => file.Attributes == FileAttributes.Directory).SelectMany(file => Filters.SelectMany(filte => Directory.GetFiles(file.FullName, "*" + filte, SearchOption.AllDirectories)))).Distinct().ToList();
                 var dirs = GetAllSepicalDirectoriesAndFiles(Files, 1000);
-                var dirFiles = dirs.SelectMany(x => x.Value).ToList();
                 return dirs;
             }
             return null;
@@ -273,7 +271,6 @@ namespace Client.Modules.Components.LocalHelper
             {
                 string[] Filters = TranslateFileFormats.Split(',');
                 var Files = openFile.FileNames.Select(X => Path.Combine(openFile.SelectPath, X)).ToList();
-                var SpecialFiles = Files.Where(X => File.Exists(X)).ToArray();
                 var pathToFiles = Files.Where(X => Directory.Exists(X)).ToArray().Select(X => new Tuple<string, List<string>>(X, Filters.SelectMany(filte => Directory.GetFiles(X, "*" + filte, SearchOption.AllDirectories)).ToList())).ToList();
                 List<FileInfo> AllFile = Files.Select(str => new FileInfo(str)).ToList();
                 // Selected files are kept only if their extension is in TranslateFileFormats;

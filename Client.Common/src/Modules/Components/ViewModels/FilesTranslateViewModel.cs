@@ -412,8 +412,7 @@ namespace Client.Modules.Components.ViewModels
 
         private async Task GetDefaultLang()
         {
-            var fliglist = await this.GetUserFlagsWithAll();
-            Langs = new ObservableCollection<FlagModel>(fliglist);
+            Langs = new ObservableCollection<FlagModel>(await this.GetUserFlagsWithAll());
             // The saved configuration is found by the lowercased current user name. First throws
             // if the saved language code is not in the user's list.
             var currentCfg = LocalClientService.GetUserConfiguration((Y, K) => Y == CacheService.Current.User.UserName.ToLower());
@@ -423,19 +422,17 @@ namespace Client.Modules.Components.ViewModels
 
         public async Task<List<FlagModel>> GetUserFlagsWithAll()
         {
-            var returnvalue1 = await ClientManager.Proxy.GetUserLanguageTypeList(null);
+            var languages = await ClientManager.Proxy.GetUserLanguageTypeList(null);
             // An empty language list from the service is treated as an error and throws instead of
             // returning an empty list.
-            if (returnvalue1.Any())
+            if (languages.Any())
             {
-                var returnvalue = returnvalue1.Select(x =>
+                return languages.Select(x =>
                                 new FlagModel
                                 {
                                     LangCode = x.Value,
                                     Name = GetFlagNameWithLangCode(x.Value)
                                 }).ToList();
-
-                return returnvalue;
             }
             else
             {
@@ -1037,7 +1034,6 @@ namespace Client.Modules.Components.ViewModels
 
         private Task<List<string>> GetAllFiles(OpenFileDialogEx o)
         {
-            List<string> ret = null;
             return Task.Run(() =>
             {
                 string[] Filters = LocalHelper.LocalHelper.TranslateFileFormats.Split(',');
@@ -1049,11 +1045,9 @@ namespace Client.Modules.Components.ViewModels
                 // matching file found recursively in picked folders. Extensions are compared
                 // ignoring case, and Distinct removes paths picked both directly and through a
                 // folder.
-                ret = FileInfos.Where(@file => Filters.ToList().Any(f => f.ToLower() == @file.Extension.ToLower()))
+                return FileInfos.Where(@file => Filters.ToList().Any(f => f.ToLower() == @file.Extension.ToLower()))
                                 .Select(t => t.FullName).Concat(FileInfos.Where(@file => Directory.Exists(@file.FullName)).ToList()
                                 .SelectMany(@file => Filters.SelectMany(filte => Directory.GetFiles(@file.FullName, "*" + filte, SearchOption.AllDirectories)))).ToList().Distinct().ToList();
-
-                return ret;
             });
         }
 
@@ -1099,7 +1093,7 @@ namespace Client.Modules.Components.ViewModels
                 }
                 // A NaN percent is shown as 0, and the value is rounded to whole percent through
                 // "F0".
-                string current = double.IsNaN(step.Percent) == true ? "0" : step.Percent.ToString("F0");
+                string current = double.IsNaN(step.Percent) ? "0" : step.Percent.ToString("F0");
 
                 model.Percent = double.Parse(current);
 
@@ -1109,7 +1103,7 @@ namespace Client.Modules.Components.ViewModels
             Func<int, Task> BackCountAction = (count) =>
             {
                 model.TotalSplitCount = count;
-                model.IsSplit = count > 1 ? true : false;
+                model.IsSplit = count > 1;
                 return Task.CompletedTask;
             };
 
@@ -1233,7 +1227,7 @@ namespace Client.Modules.Components.ViewModels
 
         private async Task TranslateMutils()
         {
-            var models = TranslateModels.Where(x => x.IsChecked == true ? true : false).ToList();
+            var models = TranslateModels.Where(x => x.IsChecked).ToList();
             models.ForEach(X => { X.Status = TranslateStatus.Ready; });
             IsBusy = true;
             TotalTranslateCount = models.Count;

@@ -45,8 +45,7 @@ namespace Client.Modules.Components.Views
             Button b = sender as Button;
             if (b != null)
             {
-                var md = b.DataContext;
-                var model = md as TranslateModel;
+                var model = b.DataContext as TranslateModel;
                 if (model != null)
                 {
                     FilesTranslateViewModel viewmodel = this.DataContext as FilesTranslateViewModel;
@@ -77,8 +76,8 @@ namespace Client.Modules.Components.Views
             FilesTranslateViewModel viewmodel = this.DataContext as FilesTranslateViewModel;
             if (viewmodel != null)
             {
-                // A non-numeric, negative-free but too large, or empty entry throws here, and the
-                // empty catch turns that into doing nothing.
+                // A non-numeric or empty entry throws here, and the empty catch turns that into
+                // doing nothing.
                 try
                 {
                     // Jumps to the row at the zero-based index typed in the find box; Skip then

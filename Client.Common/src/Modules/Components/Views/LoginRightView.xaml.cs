@@ -58,8 +58,7 @@ namespace Client.Modules.Components.Views
 
         private void pass_GotFocus(object sender, RoutedEventArgs e)
         {
-            var passBox = (sender as PasswordBox);
-            passBox.SelectAll();
+            (sender as PasswordBox).SelectAll();
         }
 
         private void UserName_Loaded(object sender, RoutedEventArgs e)
