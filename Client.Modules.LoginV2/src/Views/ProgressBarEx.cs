@@ -24,11 +24,11 @@ namespace Client.Modules.LoginV2.Views
             // Before the template is applied, Track is null and changes are not animated.
             if (Track != null)
             {
-                GetBigSB();
+                AnimateIndicator();
             }
         }
 
-        private void GetBigSB()
+        private void AnimateIndicator()
         {
             // Value is taken as a percentage of the track, whatever Minimum and Maximum are. Value
             // 40 on a 200-wide track animates the indicator width to 80 over 0.5 s.

@@ -582,12 +582,12 @@ namespace Client.Modules.Components.ViewModels
             OpenFileDics = files.GroupBy(x => Path.GetDirectoryName(x)).ToDictionary(x => x.Key, x => x.ToList());
         }
 
-        public string TranslateModeStringConverter(string localdl)
+        public string TranslateModeStringConverter(string tag)
         {
             // Maps a mode Tag ("Normal", "Exact", "OCR") to the name stored on a row, such as
             // "ExactMode". The match ignores case and anything else gives "None". A null argument
             // throws.
-            switch (localdl.ToLower())
+            switch (tag.ToLower())
             {
                 case "normal":
                     return "NormalMode";
@@ -600,11 +600,11 @@ namespace Client.Modules.Components.ViewModels
             }
         }
 
-        public string TranslateModeStringConverter2(string localdl)
+        public string TranslateModeStringConverter2(string mode)
         {
             // Second stage: the stored row name is mapped to the TranslateMode enum name that is
             // sent to the service, for example "ExactMode" becomes "OptimizeQuality".
-            switch (localdl.ToLower())
+            switch (mode.ToLower())
             {
                 case "normalmode":
                     return "OptimizeSpeed";
